@@ -116,7 +116,7 @@ public class ScareElements : MonoBehaviour {
 
     public void CloseAds()
     {
-
+        _CustomAdsScript.CloseButtonClicked();
     }
 	// Update is called once per frame
 	void Update () {
