@@ -126,10 +126,6 @@ public class Component : Object {
     public GameObject gameObject { get; internal set; }
     public Transform transform { get { return gameObject.transform; } }
 
-    public T GetComponent<T>() {
-        return gameObject.GetComponent<T>();
-    }
-
     public T GetComponentInParent<T>() {
         for (var parent = transform; parent != null; parent = parent.parent) {
             var found = parent.gameObject.GetComponent<T>();
