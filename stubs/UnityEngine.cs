@@ -271,9 +271,8 @@ public class Animation : Behaviour {
         return states[name].clip;
     }
 
-    public bool Play(string animation) {
+    public void Play(string animation) {
         Engine.Report(name + " plays " + animation);
-        return true;
     }
 
     public void Stop() {
