@@ -186,8 +186,8 @@ public class ScareElements : MonoBehaviour {
                    StartCoroutine( SkullAfterEffects());
 			}
             if (hit.transform.name == "GraveCat" && CameraPathAnimator.abc == true) {
-                    // GrvaeCatJump clears the flag only after one second, so the coroutine may be
-                    // started again on each frame until then.
+                    // GrvaeCatJump clears the flag before its first wait, so this starts only once
+                    // per arming.
                     StartCoroutine( GrvaeCatJump());
                
 
@@ -303,14 +303,13 @@ public class ScareElements : MonoBehaviour {
     }
 
     IEnumerator SkullAfterEffects() {
-		
+        CameraPathAnimator.abc = false;
         treeOwl.enabled=false;
         skull.transform.GetChild(0).gameObject.SetActive(true);
         Debug.Log("skull");
         yield return new WaitForSeconds(0.85f);
         skull.transform.GetChild(0).gameObject.SetActive(false);
         yield return new WaitForSeconds(0.15f);
-        CameraPathAnimator.abc = false;
         footsteps ();
         torchRun();
     }
@@ -324,10 +323,10 @@ public class ScareElements : MonoBehaviour {
 
     IEnumerator  GrvaeCatJump()
     {
+        CameraPathAnimator.abc=false;
         ScareCat.SetActive(true);
         heartbeat.enabled=true;
         yield return new WaitForSeconds(1f);
-        CameraPathAnimator.abc=false;
     
         gravewispersSound.enabled = false;
         gvrsoundlistener.GetComponent<GvrAudioListener>().globalGainDb = 0;

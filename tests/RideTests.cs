@@ -138,12 +138,12 @@ public class RideTests {
     }
 
     [Fact]
-    public void TheGraveCatJumpsThenTheFlagClears() {
+    public void TheGraveCatClearsTheFlagAndJumps() {
         var listener = se.gvrsoundlistener.GetComponent<GvrAudioListener>();
         Send("ShakeGrave");
         Send("StopCameraAnimation");
         Glance("GraveCat");
-        Assert.True(se.ScareCat.activeSelf && se.heartbeat.enabled && CameraPathAnimator.abc);
+        Assert.True(se.ScareCat.activeSelf && se.heartbeat.enabled && !CameraPathAnimator.abc);
         Engine.Play(1);
         Assert.False(CameraPathAnimator.abc || se.gravewispersSound.enabled);
         Assert.Equal(0, listener.globalGainDb);
@@ -155,7 +155,8 @@ public class RideTests {
         Send("showSkull");
         Engine.Play(1);
         Assert.True(se.GhostPng.activeSelf && se.whispers.enabled);
-        Glance("chucky rigged");
+        scene.Look("chucky rigged");
+        Engine.Play(Engine.frameTime);
         Assert.False(se.GhostPng.activeSelf || se.whispers.enabled);
         Assert.True(se.chucky.enabled && face.activeSelf);
         Engine.Play(0.8);
@@ -165,6 +166,7 @@ public class RideTests {
         Engine.Play(0.1);
         Assert.True(Saw("flashlightAndHand plays runhands") && se.footSteps.enabled);
         Assert.False(CameraPathAnimator.abc);
+        Assert.Single(Engine.lines.FindAll(line => line.EndsWith(" skull")));
     }
 
     [Fact]
