@@ -186,9 +186,9 @@ public class ScareElements : MonoBehaviour {
                    StartCoroutine( SkullAfterEffects());
 			}
             if (hit.transform.name == "GraveCat" && CameraPathAnimator.abc == true) {
-                    // GrvaeCatJump clears the flag before its first wait, so this starts only once
+                    // GraveCatJump clears the flag before its first wait, so this starts only once
                     // per arming.
-                    StartCoroutine( GrvaeCatJump());
+                    StartCoroutine( GraveCatJump());
                
 
             }
@@ -321,7 +321,7 @@ public class ScareElements : MonoBehaviour {
         bats.SetActive(true);
     }
 
-    IEnumerator  GrvaeCatJump()
+    IEnumerator  GraveCatJump()
     {
         CameraPathAnimator.abc=false;
         ScareCat.SetActive(true);
