@@ -128,8 +128,8 @@ public class ScareElements : MonoBehaviour {
         {
             count++;
             ads.SetActive(false);
-            playBtn.gameObject.SetActive(true);
-            TheBet.gameObject.SetActive(true);
+            playBtn.SetActive(true);
+            TheBet.SetActive(true);
             loader.gameObject.SetActive(true);
         }
        
@@ -275,7 +275,7 @@ public class ScareElements : MonoBehaviour {
         thunderOnentrance.enabled=true;
         StartCoroutine(lightningStorm.instance.thunderStorm());
         yield return new WaitForSeconds(1f);
-        flashlightAndHand.gameObject.SetActive(true);
+        flashlightAndHand.SetActive(true);
         flashlightAndHand.GetComponent<Animation>()["torchanim"].speed = 1.5f;
         flashlightAndHand.GetComponent<Animation>().Play("torchanim");
         // The wait is the clip's length less one second, so walkhands takes over before that

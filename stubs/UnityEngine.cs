@@ -86,8 +86,6 @@ public class GameObject : Object {
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject { get { return this; } }
-
     public bool activeInHierarchy {
         get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
     }
